@@ -61,11 +61,10 @@ namespace UnityEngine {
 	}
 
 	public class Transform : Component {
-		Transform parentTransform;
 		readonly List<Transform> children = new ();
 		public Vector3 position;
 		public Quaternion rotation = new () { q = N.Quaternion.Identity };
-		public Transform parent { get => parentTransform; set { parentTransform = value; value.children.Add (this); } }
+		public Transform parent { get; set { field = value; value.children.Add (this); } }
 		public Transform GetChild (int index) { return children[index]; }
 	}
 
