@@ -48,7 +48,7 @@ public static class Program {
 			new GameObject ("finish") { tag = "Finish" }.AddComponent<Collider> ();
 			var gate = new GameObject ("gate") { tag = "obstacles" };
 			gate.AddComponent<Animator> ();
-			foreach (var o in new[] { new GameObject ("barrier") { transform = { parent = gate.transform } }, new GameObject ("wall") { tag = "obstacles2", transform = { parent = new GameObject ("walls").transform } } }) {
+			foreach (var o in new[] { new GameObject ("barrier") { transform = { parent = gate.transform } }, new GameObject ("wall") { tag = "obstacles2" } }) {
 				o.AddComponent<Collider> ();
 				o.AddComponent<Renderer> ().material = new Material { name = "own" };
 			}

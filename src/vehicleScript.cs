@@ -34,7 +34,7 @@ public class vehicleScript : MonoBehaviour {
 
 		// Obstacles tagged "obstacles" on the parent also stop the parent's Animator; "obstacles2"
 		// is checked on the hit object itself.
-		if (obj.transform.parent.tag == "obstacles" && !isMissionComplete) {
+		if (obj.transform.parent != null && obj.transform.parent.tag == "obstacles" && !isMissionComplete) {
 			
 			Material tempColor = obj.gameObject.GetComponent<Renderer>().material;
 
