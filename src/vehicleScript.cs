@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class vehicleScript : MonoBehaviour {
-	Renderer tempRenderer;
 	public Material obstacleCollideMaterial;
 	bool isMissionComplete;
 
@@ -36,12 +35,12 @@ public class vehicleScript : MonoBehaviour {
 		// is checked on the hit object itself.
 		if (obj.transform.parent != null && obj.transform.parent.tag == "obstacles" && !isMissionComplete) {
 			
-			Material tempColor = obj.gameObject.GetComponent<Renderer>().material;
+			Material ownMaterial = obj.gameObject.GetComponent<Renderer>().material;
 
 			// Freezing the car keeps it from hitting again during the two-second wait before
 			// failing.
 			GetComponent<Rigidbody> ().isKinematic = true;
-			StartCoroutine (matrialChanger (obj.gameObject,tempColor));
+			StartCoroutine (materialChanger (obj.gameObject,ownMaterial));
 			Invoke ("missionFail", 2f);
 
 
@@ -52,10 +51,10 @@ public class vehicleScript : MonoBehaviour {
 
 		else if (obj.transform.tag == "obstacles2" && !isMissionComplete) {
 
-			Material tempColor = obj.gameObject.GetComponent<Renderer>().material;
+			Material ownMaterial = obj.gameObject.GetComponent<Renderer>().material;
 
 			GetComponent<Rigidbody> ().isKinematic = true;
-			StartCoroutine (matrialChanger (obj.gameObject,tempColor));
+			StartCoroutine (materialChanger (obj.gameObject,ownMaterial));
 			Invoke ("missionFail", 2f);
 		}
 
@@ -65,7 +64,7 @@ public class vehicleScript : MonoBehaviour {
 	/// Flashes the hit object every half second until the level changes, swapping between the flash
 	/// and its own material.
 	/// </summary>
-	IEnumerator matrialChanger(GameObject obj,Material mat) {
+	IEnumerator materialChanger(GameObject obj,Material mat) {
 
 		while(true) {
 
