@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The engine stand-in is static, so the jobs run in one class, each setting the saved values it reads.
-public class JobTests {
+// The engine stand-in is static, so the tests run in one class, each setting the saved values it reads.
+public class GameTests {
 
 	static string Open (int scene) {
 		Application.LoadLevel (scene);
